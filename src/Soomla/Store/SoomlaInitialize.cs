@@ -1,0 +1,21 @@
+using UnityEngine;
+using Soomla.Store;
+
+namespace Soomla.Store
+{
+    public class SoomlaInitialize : MonoBehaviour
+    {
+        void Start()
+        {
+            // Subscribe before Initialize so the initialized event cannot be missed.
+            StoreEvents.OnSoomlaStoreInitialized += OnStoreInitialized;
+            SoomlaStore.Initialize(new StoreAssets());
+        }
+
+        public void OnStoreInitialized()
+        {
+            // Uses the literal id, which must stay equal to StoreAssets.REMOVE_ADS_ID.
+            PlayerPrefs.SetInt("Ads-Removed", StoreInventory.GetItemBalance("removeAds"));
+        }
+    }
+}
