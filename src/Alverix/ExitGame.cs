@@ -24,8 +24,8 @@ namespace Alverix
             admobScript = Dependencies.Get<AdMobScript>();
             adsData = Dependencies.Get<GetAdsData>();
 
-            gbNumber = GameboardStatus.currentGameboard;
-            // For example, gameboard 3 gives the name "AD3B".
+            // currentGameboard is 0-based, so index 2 is gameboard 3, which gives the name "AD3B".
+            gbNumber = GameboardStatus.currentGameboard + 1;
             interstitialName = "AD" + gbNumber + "B"; //find the adname by string
         }
 

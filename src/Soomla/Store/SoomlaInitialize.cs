@@ -3,8 +3,13 @@ using Soomla.Store;
 
 namespace Soomla.Store
 {
-    public class SoomlaInitialize : MonoBehaviour
+    public class SoomlaInitialize : MonoBehaviour, Utils.IInitializer
     {
+        /// <summary>
+        /// True once the store has reported that it is initialized.
+        /// </summary>
+        public bool Done { get; private set; }
+
         void Start()
         {
             // Subscribe before Initialize so the initialized event cannot be missed.
@@ -16,6 +21,7 @@ namespace Soomla.Store
         {
             // Uses the literal id, which must stay equal to StoreAssets.REMOVE_ADS_ID.
             PlayerPrefs.SetInt("Ads-Removed", StoreInventory.GetItemBalance("removeAds"));
+            Done = true;
         }
     }
 }

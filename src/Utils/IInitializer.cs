@@ -1,0 +1,10 @@
+namespace Utils
+{
+	/// <summary>
+	/// Something the Initializer waits for before the game starts.
+	/// </summary>
+	public interface IInitializer
+	{
+		bool Done { get; }
+	}
+}
