@@ -242,7 +242,7 @@ public class ServiceTests : World
         var fade = Scene.Add<FadeHelper>(camera);
         camera.SetActive(true);
         fade.onFadeCompleteEvent += () => completed.Add(fade.Alpha);
-        fade.StartFade(1f, 2f);
+        fade.StartFade(1f, 1.7f);
         return fade;
     }
 
@@ -253,9 +253,9 @@ public class ServiceTests : World
         var completed = new List<float>();
         FadeHelper fade = Fade(completed);
         Engine.Run(0.4f);
-        Assert.InRange(fade.Alpha, 0.7f, 0.9f);
+        Assert.InRange(fade.Alpha, 0.6f, 0.8f);
         Assert.Empty(completed);
-        Engine.Run(0.2f);
+        Engine.Run(0.4f);
         Assert.Equal(1f, fade.Alpha);
         Assert.NotEmpty(completed);
         Assert.All(completed, alpha => Assert.Equal(1f, alpha));
