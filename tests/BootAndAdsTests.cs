@@ -211,7 +211,7 @@ public class BootAndAdsTests : World
         Assert.Equal(Unit + "400000001", ads.GetAdCodeByString("AD1B"));
     }
 
-    // Removing ads takes the banners down and stops every interstitial and refresh; a later balance change is harmless.
+    // Removing ads takes the banners down and stops every interstitial and refresh.
     [Fact]
     public void RemovedAdsTakeTheBannersDownAndStopEveryInterstitial()
     {
