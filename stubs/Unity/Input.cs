@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Mouse0 = 323 }
+    public enum KeyCode { None = 0, Return = 13, Escape = 27, Space = 32, Mouse0 = 323 }
 
     public struct Touch
     {
@@ -28,7 +28,7 @@ namespace UnityEngine
         static Vector2[] wantedTouches = new Vector2[0];
         static Touch[] current = new Touch[0];
         static Vector3 wantedMouse;
-        static bool wantedHeld, held, down, up;
+        static bool wantedHeld, held, down;
         static readonly HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
 
         public static int touchCount { get { return current.Length; } }
@@ -37,7 +37,6 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; private set; }
         public static bool GetMouseButton(int button) { return button == 0 && held; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
         public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 
         public static void SetTouches(params Vector2[] screenPositions) { wantedTouches = (Vector2[])screenPositions.Clone(); }
@@ -61,7 +60,6 @@ namespace UnityEngine
             }).ToArray();
             mousePosition = wantedMouse;
             down = wantedHeld && !held;
-            up = !wantedHeld && held;
             held = wantedHeld;
             keysUp.Clear();
             keysUp.UnionWith(pendingKeys);
@@ -73,7 +71,7 @@ namespace UnityEngine
             wantedTouches = new Vector2[0];
             current = new Touch[0];
             wantedMouse = mousePosition = Vector3.zero;
-            wantedHeld = held = down = up = false;
+            wantedHeld = held = down = false;
             pendingKeys.Clear();
             keysUp.Clear();
         }

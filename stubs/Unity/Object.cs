@@ -98,7 +98,6 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
 
         static void Collect<T>(GameObject go, bool includeInactive, List<T> result)
         {
@@ -120,7 +119,6 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
     }
 
     public class Behaviour : Component
@@ -156,12 +154,9 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(co => co.owner == this && co.routine == routine); }
         public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(co => co == routine); }
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(co => co.owner == this && co.methodName == methodName); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(co => co.owner == this); }
-
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-        public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
     }
 
     public class Transform : Component
