@@ -10,8 +10,6 @@ namespace Spine
 
         public string Name { get; private set; }
 
-        public float Duration { get { return AnimationState.AnimationDuration; } }
-
         public override string ToString() { return Name; }
     }
 
@@ -62,11 +60,6 @@ namespace Spine
             if (old == null) return;
             tracks.Remove(trackIndex);
             if (End != null) End(old);
-        }
-
-        public void ClearTracks()
-        {
-            foreach (int trackIndex in new List<int>(tracks.Keys)) ClearTrack(trackIndex);
         }
 
         /// <summary>

@@ -27,16 +27,12 @@ namespace Spine
         /// <summary>Name of the attachment shown now; null when the slot is hidden.</summary>
         public string AttachmentName { get { return Attachment == null ? null : Attachment.Name; } }
 
-        public IEnumerable<string> AttachmentNames { get { return attachments.Keys; } }
-
         public override string ToString() { return Name; }
     }
 
     public class Skeleton
     {
         private readonly Dictionary<string, Slot> slots = new Dictionary<string, Slot>();
-
-        public IEnumerable<Slot> Slots { get { return slots.Values; } }
 
         /// <summary>
         /// Host call: declares a slot (or extends an existing one) with the attachments it may

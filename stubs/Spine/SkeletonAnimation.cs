@@ -10,8 +10,6 @@ public class SkeletonAnimation : MonoBehaviour
 
     public Spine.Skeleton Skeleton { get { return skeleton; } }
 
-    public Spine.AnimationState AnimationState { get { return state; } }
-
     public virtual void Update()
     {
         state.Update(Time.deltaTime);

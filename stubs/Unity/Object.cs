@@ -50,8 +50,6 @@ namespace UnityEngine
         readonly Transform ownTransform;
         bool selfActive = true;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -97,7 +95,6 @@ namespace UnityEngine
             Collect(this, includeInactive, result);
             return result.ToArray();
         }
-
 
         static void Collect<T>(GameObject go, bool includeInactive, List<T> result)
         {
