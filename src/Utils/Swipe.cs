@@ -11,7 +11,7 @@ namespace Utils {
         /// </summary>
         [SerializeField] protected float swipeDistance = 1f;
 
-        protected bool swiped;
+        private bool swiped;
         private bool stroking;
         private Vector2 strokeStart;
         private float strokeStartTime;
@@ -38,12 +38,19 @@ namespace Utils {
         }
 
         /// <summary>
-        /// Reports the stroke once, when it has travelled swipeDistance from where it began.
+        /// Where the distance of a swipe is measured from: by default where the stroke began.
         /// </summary>
-        protected virtual void OnStrokeMove(Vector2 position) {
-            if (!swiped && Vector2.Distance(strokeStart, position) >= swipeDistance) {
+        protected virtual Vector2 SwipeOrigin {
+            get { return strokeStart; }
+        }
+
+        /// <summary>
+        /// Reports the stroke once, when it has travelled swipeDistance from the origin.
+        /// </summary>
+        private void OnStrokeMove(Vector2 position) {
+            if (!swiped && Vector2.Distance(SwipeOrigin, position) >= swipeDistance) {
                 swiped = true;
-                OnStrokeSwiped(position - strokeStart, Time.time - strokeStartTime);
+                OnStrokeSwiped(position - SwipeOrigin, Time.time - strokeStartTime);
             }
         }
 
@@ -77,11 +84,12 @@ namespace Utils {
             }
         }
 
-        protected override void OnStrokeMove(Vector2 position) {
-            if (!swiped && startPosition != null && Vector2.Distance(startPosition.Value, position) >= swipeDistance) {
-                swiped = true;
-                OnSwipeComplete();
-            }
+        protected override Vector2 SwipeOrigin {
+            get { return startPosition.Value; }
+        }
+
+        protected override void OnStrokeSwiped(Vector2 delta, float duration) {
+            OnSwipeComplete();
         }
 
         protected virtual void OnSwipeComplete() {
