@@ -28,12 +28,6 @@ public class BoardTests : World
         return (T)field.GetValue(target);
     }
 
-    private static string Playing(AnimationController controller)
-    {
-        var entry = controller.GetComponent<SkeletonAnimation>().state.GetCurrent(0);
-        return entry == null ? null : entry.Animation.Name;
-    }
-
     private static string Shown(AnimationController controller, string slot)
     {
         return controller.GetComponent<SkeletonAnimation>().Skeleton.FindSlot(slot).AttachmentName;

@@ -18,7 +18,6 @@ public class BootAndAdsTests : World
 {
     private const string Unit = "ca-app-pub-0000000000000000/";
     private const string BootAd = "interstitial " + Unit + "100000001 shown";
-    private static readonly string Config = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "ads", "com.examplestudio.game.A.json"));
 
     private static Scene Boot()
     {
@@ -97,11 +96,11 @@ public class BootAndAdsTests : World
         Boot();
         Assert.EndsWith("bundleid=com.examplestudio.game.B", Dependencies.Get<GetAdsData>().url);
         Assert.Equal(0, PlayerPrefs.GetInt("adsBundleVersion"));
-        Assert.Equal(Config, PlayerPrefs.GetString("AdvertisementInformation"));
+        Assert.Equal(ExampleConfig, PlayerPrefs.GetString("AdvertisementInformation"));
         Assert.True(Logged("banner " + Unit + "200000001 shown at Top"));
         Assert.True(Logged("banner " + Unit + "300000001 shown at Bottom"));
 
-        Serve(Config.Replace("200000001", "200000009"));
+        Serve(ExampleConfig.Replace("200000001", "200000009"));
         Engine.Run(55f);
         Assert.False(Logged("200000009"));
         Engine.Run(3f);
@@ -192,7 +191,7 @@ public class BootAndAdsTests : World
     [Fact]
     public void EmptyOrMissingConfigLeavesNoAds()
     {
-        Assert.True(Load(Config).hasData);
+        Assert.True(Load(ExampleConfig).hasData);
         GetAdsData ads = Load(null);
         Assert.False(ads.hasData);
         Assert.False(ads.CheckIfAdExistByString("ADBootUp"));
@@ -205,7 +204,7 @@ public class BootAndAdsTests : World
     [Fact]
     public void EmptyDownloadFallsBackToTheCachedConfig()
     {
-        PlayerPrefs.SetString("AdvertisementInformation", Config);
+        PlayerPrefs.SetString("AdvertisementInformation", ExampleConfig);
         GetAdsData ads = Load("");
         Assert.True(ads.hasData);
         Assert.Equal(Unit + "400000001", ads.GetAdCodeByString("AD1B"));

@@ -16,12 +16,7 @@ public class ServiceTests : World
         public static Unloaded Get { get { return Instance; } }
     }
 
-    private static string Current(Component animated)
-    {
-        return animated.GetComponent<SkeletonAnimation>().state.GetCurrent(0).Animation.Name;
-    }
-
-    private static int Playing()
+    private static int PlayingSources()
     {
         return Resources.FindObjectsOfTypeAll<AudioSource>().Count(source => source.isPlaying);
     }
@@ -42,7 +37,7 @@ public class ServiceTests : World
             Child.Drag(scene.Pieces[i].transform.position, scene.Targets[i].position);
         Engine.Run(4f);
 
-        Assert.Equal("bear_pop_up", Current(scene.Gameboard.transform.Find("Mr Bear")));
+        Assert.Equal("bear_pop_up", Playing(scene.Gameboard.transform.Find("Mr Bear")));
         Assert.True(Logged("interstitial ca-app-pub-0000000000000000/400000001 shown"));
         Assert.Equal("State: Main Menu", scene.StateMachine.GetNodeType.name);
         Dependencies.DisposeAll();
@@ -128,14 +123,14 @@ public class ServiceTests : World
         Scene.Add<PlayAnimationOnAwake>(starter, "controller", hero, "key", "a");
         starter.SetActive(true);
 
-        Assert.Equal(new[] { "hero_a", "other_x" }, new[] { Current(hero), Current(other) });
+        Assert.Equal(new[] { "hero_a", "other_x" }, new[] { Playing(hero), Playing(other) });
         Assert.True(marker.enabled);
         Engine.Run(1f);
-        Assert.Equal("hero_b", Current(hero));
+        Assert.Equal("hero_b", Playing(hero));
         Assert.Equal(new[] { "a on", "a off" }, heard);
         Assert.True(box.enabled);
         Engine.Run(1f);
-        Assert.Equal("other_y", Current(other));
+        Assert.Equal("other_y", Playing(other));
         Assert.False(box.enabled);
     }
 
@@ -152,16 +147,16 @@ public class ServiceTests : World
         Scene.Add<CarouselButtonCycle>(players, "controller", one, "keys", new[] { "jump" });
         players.SetActive(true);
 
-        Assert.Equal(new[] { "one_wave", "two_wave" }, new[] { Current(one), Current(two) });
+        Assert.Equal(new[] { "one_wave", "two_wave" }, new[] { Playing(one), Playing(two) });
         Engine.Run(4.9f);
-        Assert.Equal("one_wave", Current(one));
+        Assert.Equal("one_wave", Playing(one));
         Engine.Run(0.2f);
-        Assert.Equal("one_jump", Current(one));
+        Assert.Equal("one_jump", Playing(one));
         multiple.setKey("wave");
         Engine.Run(9.7f);
-        Assert.Equal("one_wave", Current(one));
+        Assert.Equal("one_wave", Playing(one));
         Engine.Run(0.3f);
-        Assert.Equal("one_jump", Current(one));
+        Assert.Equal("one_jump", Playing(one));
     }
 
     // Sounds claim channels until they end, ended channels are reused, StopAll spares music unless asked, and Dispose drops the channels.
@@ -188,17 +183,17 @@ public class ServiceTests : World
         Engine.Run(0.6f);
         Assert.True(Logged("Playing lo"));
         Assert.Equal(2, Resources.FindObjectsOfTypeAll<AudioSource>().Length);
-        Assert.Equal(2, Playing());
+        Assert.Equal(2, PlayingSources());
 
         var manager = Dependencies.Get<AudioManager>();
         manager.StopAll(false);
-        Assert.Equal(1, Playing());
+        Assert.Equal(1, PlayingSources());
         manager.StopAll(true);
-        Assert.Equal(0, Playing());
+        Assert.Equal(0, PlayingSources());
         manager.Dispose();
         Assert.Empty(Resources.FindObjectsOfTypeAll<AudioSource>());
         player.Play(Scene.Sound("pop"));
-        Assert.Equal(1, Playing());
+        Assert.Equal(1, PlayingSources());
     }
 
     // Three fingers held 3 s unbroken open the debug menu with its tab, Close and the log; Close shuts it.

@@ -20,6 +20,7 @@ public abstract class World : IDisposable
 {
     private static readonly string folder = Directory.CreateTempSubdirectory("ads").FullName;
     private static readonly AdsWebtool webtool = new AdsWebtool(folder);
+    protected static readonly string ExampleConfig = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "ads", "com.examplestudio.game.A.json"));
     protected readonly List<string> Log = new List<string>();
 
     protected World()
@@ -33,7 +34,7 @@ public abstract class World : IDisposable
         StoreEvents.OnMarketItemsRefreshFinished = delegate { };
         StoreEvents.OnGoodBalanceChanged = delegate { };
         HttpClient.DefaultProxy = webtool.Proxy;
-        Serve(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "ads", "com.examplestudio.game.A.json")));
+        Serve(ExampleConfig);
         Application.logMessageReceived += (condition, stackTrace, type) => Log.Add(type + ": " + condition);
     }
 
@@ -50,6 +51,15 @@ public abstract class World : IDisposable
             else
                 File.WriteAllText(path, json);
         }
+    }
+
+    /// <summary>
+    /// The spine animation an animated object plays now, or null.
+    /// </summary>
+    protected static string Playing(Component animated)
+    {
+        var entry = animated.GetComponent<SkeletonAnimation>().state.GetCurrent(0);
+        return entry == null ? null : entry.Animation.Name;
     }
 
     protected bool Logged(string text)
