@@ -117,6 +117,23 @@ public class BoardTests : World
         Assert.Equal(home, piece.transform.position);
     }
 
+    // With one spawn point, a placed piece frees it for the next piece, and the board completes.
+    [Fact]
+    public void PlacedPieceFreesItsSpawnPointForTheNext()
+    {
+        JigsawElement[] pieces = { Piece<JigsawElement>(2), Piece<JigsawElement>(5) };
+        var jigsaw = Jigsaw(null, pieces);
+        Scene.Set(jigsaw.GetComponent<InventorySpawner>(), "spawnPoints", new[] { Scene.Make("Spawn", null, -4, -3).transform });
+        jigsaw.gameObject.SetActive(true);
+        Engine.Step();
+        JigsawElement first = Array.Find(pieces, piece => piece.gameObject.activeSelf);
+        Drop(first);
+        JigsawElement next = Array.Find(pieces, piece => piece.gameObject.activeSelf);
+        Assert.True(first.Locked && next != null && !next.Locked);
+        Drop(next);
+        Assert.False(jigsaw.enabled);
+    }
+
     [Fact]
     public void OrderedJigsawLocksOnlyTheCurrentPiece()
     {
@@ -440,11 +457,16 @@ public class BoardTests : World
         Assert.Equal("key", containers[1].sprite.name);
         Assert.True(plank.enabled);
         Assert.False(holders[0].enabled || lid.enabled);
+        Vector3 home = keys[0].transform.position;
+        Child.Drag(home, new Vector3(-5, -2));
+        Assert.Equal(home, keys[0].transform.position);
         Child.Drag(weed.transform.position, new Vector3(0, 0));
         Assert.True(holders[0].enabled && holders[1].enabled && lid.enabled);
         Child.Drag(keys[0].transform.position, chest.transform.position);
         Assert.False(keys[0].gameObject.activeSelf);
         Assert.Equal("chest_shake", Playing(chest));
+        Child.Drag(weed.transform.position, new Vector3(0, 1));
+        Assert.DoesNotContain(Log, line => line.StartsWith("Exception"));
         Child.Drag(keys[1].transform.position, chest.transform.position);
         Assert.Equal("chest_turn", Playing(chest));
         Engine.Run(1f);

@@ -241,7 +241,7 @@ public class ServiceTests : World
         return fade;
     }
 
-    // A fade eases to its target exactly and then reports completion.
+    // A fade eases to its target exactly and then reports completion once.
     [Fact]
     public void FadeReachesItsTargetAndCompletes()
     {
@@ -252,8 +252,8 @@ public class ServiceTests : World
         Assert.Empty(completed);
         Engine.Run(0.4f);
         Assert.Equal(1f, fade.Alpha);
-        Assert.NotEmpty(completed);
-        Assert.All(completed, alpha => Assert.Equal(1f, alpha));
+        Engine.Run(0.4f);
+        Assert.Equal(new[] { 1f }, completed);
     }
 
     // Setting Alpha mid-fade stops the fade where it is set and cancels the completion.

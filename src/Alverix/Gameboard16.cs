@@ -86,11 +86,9 @@ namespace Alverix
         /// <param name="spot"></param>
         private void RemoveSpot(SpotChecker spot)
         {
-            // Remove returns false for a spot already removed, but the count check below still
-            // runs, so a spot that reports again after the list is empty calls EnableKeys again.
-            spotCheckers.Remove(spot);
-
-            if (spotCheckers.Count <= 0)
+            // Remove returns false for a spot already removed, so a spot that reports again does
+            // not run EnableKeys a second time.
+            if (spotCheckers.Remove(spot) && spotCheckers.Count <= 0)
             {
                 // Keys are enabled only after every spot has reported being dragged away.
                 EnableKeys();
@@ -117,9 +115,8 @@ namespace Alverix
             // so both lists must be the same length and in the same order.
             for (int i = 0; i < keyContainerColliders.Length; i++)
             {
-                // The handler is added each time EnableKeys runs, so a second run subscribes
-                // KeyInChest twice; the Contains check in KeyInChest keeps a duplicate event from
-                // counting a key twice.
+                // EnableKeys runs once, when the last spot is removed, so KeyInChest is added
+                // once per key.
                 draggableContainerKeys[i].onChestEnter += KeyInChest;
                 keyContainerColliders[i].enabled = true;
             }

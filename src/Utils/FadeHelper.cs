@@ -56,6 +56,7 @@ namespace Utils {
                 float t = (Time.time - startTime) * speed;
                 currentAlpha = Easing.Linear(srcAlpha, destAlpha, t);
             } else if(sendEvent){
+                sendEvent = false;
                 onFadeCompleteEvent();
             }
         }

@@ -114,6 +114,12 @@ namespace Utils
 
 					completedElements.Add(element);
 
+					// The placed piece frees its spawn point, which refills from the inventory.
+					if(spawner != null)
+					{
+						spawner.ReplaceItem(element);
+					}
+
 					if((slotChanger != null) && element.SpineSlot != string.Empty && element.SpineAttachment != string.Empty)
 					{
 						slotChanger.ActivateSlot(element.SpineSlot, element.SpineAttachment, element);

@@ -38,7 +38,10 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+        // Empty while the collider is disabled or its object inactive, as Unity documents.
+        public Bounds bounds { get { return enabled && gameObject.activeInHierarchy ? Shape() : new Bounds(); } }
+
+        internal virtual Bounds Shape() { return new Bounds(transform.position, Vector3.zero); }
     }
 
     public class BoxCollider2D : Collider2D
@@ -46,13 +49,10 @@ namespace UnityEngine
         public Vector2 size { get; set; } = Vector2.one;
         public Vector2 offset { get; set; }
 
-        public override Bounds bounds
+        internal override Bounds Shape()
         {
-            get
-            {
-                var s = Vector3.Abs(transform.lossyScale);
-                return new Bounds(transform.position + (Vector3)offset, new Vector3(size.x * s.x, size.y * s.y, 0f));
-            }
+            var s = Vector3.Abs(transform.lossyScale);
+            return new Bounds(transform.position + (Vector3)offset, new Vector3(size.x * s.x, size.y * s.y, 0f));
         }
     }
 
