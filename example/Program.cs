@@ -5,6 +5,7 @@ using System.IO;
 using System.Net.Http;
 using Webtool;
 using UnityEngine;
+using Utils;
 
 public static class Program
 {
@@ -19,19 +20,26 @@ public static class Program
             Engine.Run(3f);
             Say("the webtool served " + string.Join(", ", webtool.Requests));
 
-            Say("tapping board 1's button");
-            Child.Tap(scene.BoardButton.transform.position);
-            Engine.Run(1f);
-
-            for (int i = 0; i < scene.Pieces.Length; i++)
+            for (int round = 1; round <= 2; round++)
             {
-                Say("dragging piece " + (i + 1) + " onto its target");
-                Child.Drag(scene.Pieces[i].transform.position, scene.Targets[i].position);
-                Say("piece " + (i + 1) + (scene.Pieces[i].Locked ? " locked" : " not locked"));
-            }
+                Say("tapping board 1's button" + (round == 2 ? " again" : ""));
+                Child.Tap(scene.BoardButton.transform.position);
+                Engine.Run(1f);
 
-            Say("waiting for the completion and the main menu");
-            Engine.Run(4f);
+                JigsawElement[] pieces = scene.Pieces;
+                Transform[] targets = scene.Targets;
+                for (int i = 0; i < pieces.Length; i++)
+                {
+                    bool spawned = Array.Exists(scene.SpawnPoints, point => point.position == pieces[i].transform.position);
+                    Say("piece " + (i + 1) + (spawned ? " waits at a spawn point" : " is not at a spawn point"));
+                    Say("dragging piece " + (i + 1) + " onto its target");
+                    Child.Drag(pieces[i].transform.position, targets[i].position);
+                    Say("piece " + (i + 1) + (pieces[i].Locked ? " locked" : " not locked"));
+                }
+
+                Say("waiting for the completion and the main menu");
+                Engine.Run(4f);
+            }
 
             Say("leaving the screen untouched");
             Engine.Run(12f);

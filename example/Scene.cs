@@ -1,5 +1,7 @@
 // The engine's part of the start: builds the objects a scene would hold, with the game's own
-// classes and their serialized fields, and feeds a child's taps and drags. No game logic here.
+// classes and their serialized fields, registers its screens as resources for the state machine,
+// and feeds a child's taps and drags. No game logic here.
+using System;
 using System.Collections.Generic;
 using Alverix;
 using Princess;
@@ -11,15 +13,31 @@ using Utils;
 public class Scene
 {
     public StateMachine StateMachine;
-    public GameObject MainMenu, Gameboard;
-    public Play Splash;
     public AudioMixer Mixer;
-    public MainMenuButton BoardButton;
-    public MainMenuAnimation BoardButtonAnimation;
-    public Jigsaw Jigsaw;
-    public JigsawElement[] Pieces;
-    public Transform[] Targets;
-    public SpriteRenderer Panda;
+
+    /// <summary>
+    /// The live copy of a registered screen, made by the state machine when it entered a state
+    /// naming it; null while no state shows it.
+    /// </summary>
+    public GameObject Screen(string name)
+    {
+        Transform screen = StateMachine.transform.Find(name + "(Clone)");
+        return screen == null ? null : screen.gameObject;
+    }
+
+    public GameObject MainMenu { get { return Screen("Main Menu"); } }
+    public GameObject Gameboard { get { return Screen("Gameboard 1"); } }
+    public Play Splash { get { return MainMenu.GetComponentsInChildren<Play>(true)[0]; } }
+    public MainMenuButton BoardButton { get { return MainMenu.GetComponentsInChildren<MainMenuButton>()[0]; } }
+    public JigsawElement[] Pieces { get { return Gameboard.GetComponentsInChildren<JigsawElement>(true); } }
+    public Transform[] Targets { get { return OnBoard("Target 1", "Target 2"); } }
+    public Transform[] SpawnPoints { get { return OnBoard("Spawn 1", "Spawn 2"); } }
+    public SpriteRenderer Panda { get { return Gameboard.transform.Find("Panda").GetComponent<SpriteRenderer>(); } }
+
+    private Transform[] OnBoard(params string[] names)
+    {
+        return Array.ConvertAll(names, Gameboard.transform.Find);
+    }
 
     /// <summary>
     /// A GameObject built inactive, so its fields can be set before Awake; Activate wakes it.
@@ -109,6 +127,17 @@ public class Scene
     }
 
     /// <summary>
+    /// A screen built inactive and registered as a resource under its name, for the state
+    /// machine to instantiate.
+    /// </summary>
+    public static GameObject Resource(string name)
+    {
+        GameObject screen = Make(name);
+        Engine.AddResource(name, screen);
+        return screen;
+    }
+
+    /// <summary>
     /// The game: boot, main menu with the splash and board 1's button, and board 1, a two-piece
     /// jigsaw that the panda watches.
     /// </summary>
@@ -119,65 +148,63 @@ public class Scene
         Add<Camera>(camera);
         camera.SetActive(true);
 
-        GameObject machine = Make("StateMachine");
-
-        GameObject boot = Make("Boot", machine.transform);
+        GameObject boot = Resource("Boot");
         Add<SoomlaInitialize>(boot);
         Add<GrowInitalizer>(boot);
         Add<FrameRateSpecifier>(boot, "frameRate", 60);
         Add<Initializer>(boot, "initializerObjects", new[] { boot });
 
-        scene.MainMenu = Make("Main Menu", machine.transform);
-        Add<ExitGame>(scene.MainMenu, "inMainMenu", true);
+        GameObject mainMenu = Resource("Main Menu");
+        Add<ExitGame>(mainMenu, "inMainMenu", true);
         scene.Mixer = new AudioMixer { name = "Mixer" };
-        GameObject splash = Make("Splash", scene.MainMenu.transform);
-        scene.Splash = Add<Play>(splash, "path", "splash.mp4", "audioMixer", scene.Mixer);
+        GameObject splash = Make("Splash", mainMenu.transform);
+        Add<Play>(splash, "path", "splash.mp4", "audioMixer", scene.Mixer);
         splash.SetActive(true);
-        GameObject button = Make("Board 1 Button", scene.MainMenu.transform, -4, 0);
-        scene.BoardButtonAnimation = Add<MainMenuAnimation>(button, "spriteRenderer", Add<SpriteRenderer>(button),
+        GameObject button = Make("Board 1 Button", mainMenu.transform, -4, 0);
+        var buttonAnimation = Add<MainMenuAnimation>(button, "spriteRenderer", Add<SpriteRenderer>(button),
             "incompleteAnim", new List<Sprite> { Sprite("button"), Sprite("button wiggle") },
             "completeAnim", new List<Sprite> { Sprite("button star"), Sprite("button star shine") });
-        scene.BoardButton = Add<MainMenuButton>(button, "tapArea", Area(button, 2f), "gameboard", 1,
-            "event", typeof(GoToGameboardOneEvent).FullName, "menuAnimation", scene.BoardButtonAnimation);
+        Add<MainMenuButton>(button, "tapArea", Area(button, 2f), "gameboard", 1,
+            "event", typeof(GoToGameboardOneEvent).FullName, "menuAnimation", buttonAnimation);
         button.SetActive(true);
 
-        scene.Gameboard = Make("Gameboard 1", machine.transform);
-        Transform board = scene.Gameboard.transform;
-        Add<Gameboard>(scene.Gameboard, "gameboardId", 1);
-        Add<ExitGame>(scene.Gameboard, "inMainMenu", false);
-        Add<GameboardCompletion>(scene.Gameboard, "eventOnCompletion", typeof(GoToMainMenuEvent).FullName);
+        GameObject gameboard = Resource("Gameboard 1");
+        Transform board = gameboard.transform;
+        Add<Gameboard>(gameboard, "gameboardId", 1);
+        Add<ExitGame>(gameboard, "inMainMenu", false);
+        Add<GameboardCompletion>(gameboard, "eventOnCompletion", typeof(GoToMainMenuEvent).FullName);
         AnimationController panda = Animated("Panda", board, "idle", "panda_idle", true, "complete", "panda_drink", false);
-        scene.Panda = Add<SpriteRenderer>(panda.gameObject);
+        var pandaSprite = Add<SpriteRenderer>(panda.gameObject);
         AnimationController bear = Animated("Mr Bear", board, "pop up", "bear_pop_up", false);
-        var functions = Add<GeneralGameboardFunctions>(scene.Gameboard, "bearController", bear,
+        var functions = Add<GeneralGameboardFunctions>(gameboard, "bearController", bear,
             "localEvents", new[] { panda.GetComponent<LocalEvents>() }, "mrBearDelay", 0.5f);
 
         GameObject inventoryObject = Make("Inventory", board);
-        scene.Targets = new Transform[2];
-        scene.Pieces = new JigsawElement[2];
+        var pieces = new List<InventoryItem>();
         var spawnPoints = new Transform[2];
         AudioAsset lockSound = Sound("lock");
         for (int i = 0; i < 2; i++)
         {
-            scene.Targets[i] = Make("Target " + (i + 1), board, 2 + 2 * i, 1).transform;
+            Transform target = Make("Target " + (i + 1), board, 2 + 2 * i, 1).transform;
             spawnPoints[i] = Make("Spawn " + (i + 1), board, -5 + 2 * i, -3).transform;
             GameObject piece = Make("Piece " + (i + 1), inventoryObject.transform);
             Add<SpriteRenderer>(piece, "sprite", Sprite("piece " + (i + 1)));
             var draggable = Add<Draggable>(piece, "tapArea", Area(piece), "speed", 0.5f);
-            scene.Pieces[i] = Add<JigsawElement>(piece, "draggable", draggable, "target", scene.Targets[i],
-                "maxDistanceFromTarget", 0.5f, "lockSound", lockSound, "hopHeight", 1f);
+            pieces.Add(Add<JigsawElement>(piece, "draggable", draggable, "target", target,
+                "maxDistanceFromTarget", 0.5f, "lockSound", lockSound, "hopHeight", 1f));
             piece.SetActive(true);
         }
-        var inventory = Add<Inventory>(inventoryObject, "items", new List<InventoryItem>(scene.Pieces));
+        var inventory = Add<Inventory>(inventoryObject, "items", pieces);
         inventoryObject.SetActive(true);
-        var spawner = Add<InstantInventorySpawner>(scene.Gameboard, "inventory", inventory, "spawnPoints", spawnPoints);
-        scene.Jigsaw = Add<Jigsaw>(scene.Gameboard, "inventory", inventory, "spawner", spawner,
+        var spawner = Add<InstantInventorySpawner>(gameboard, "inventory", inventory, "spawnPoints", spawnPoints);
+        var jigsaw = Add<Jigsaw>(gameboard, "inventory", inventory, "spawner", spawner,
             "animationController", panda, "completeEvent", "complete", "delay", 0.5f);
-        Add<GameboardController>(scene.Gameboard, "pandaSprites", new[] { Sprite("panda"), Sprite("panda happy"), Sprite("panda chocomilk") },
-            "gameBoardJigsaw", scene.Jigsaw, "spriteToChange", scene.Panda, "changeAnimCooldown", 1f, "gameboardFunctions", functions);
+        Add<GameboardController>(gameboard, "pandaSprites", new[] { Sprite("panda"), Sprite("panda happy"), Sprite("panda chocomilk") },
+            "gameBoardJigsaw", jigsaw, "spriteToChange", pandaSprite, "changeAnimCooldown", 1f, "gameboardFunctions", functions);
         panda.gameObject.SetActive(true);
         bear.gameObject.SetActive(true);
 
+        GameObject machine = Make("StateMachine");
         Node bootNode = Node("State: Boot", true, "Boot");
         Node menuNode = Node("State: Main Menu", false, "Main Menu");
         Node boardNode = Node("State: Gameboard 1", false, "Gameboard 1");

@@ -127,24 +127,28 @@ public class BootAndAdsTests : World
         Assert.True(Logged("interstitial " + Unit + "500000001 shown"));
     }
 
-    // A board button selects its board, readies AD1B and sends GoToGameboardOne, which disposes the channels.
+    // A board button selects its board, readies AD1B and sends GoToGameboardOne, which disposes the channels on every visit.
     [Fact]
     public void MainMenuButtonOpensItsBoardReadiesItsAdAndDisposesChannels()
     {
         Scene scene = Scene.Build();
-        Scene.Add<DisposeChannels>(scene.MainMenu);
+        Scene.Add<DisposeChannels>(Resources.Load<GameObject>("Main Menu"));
         Engine.Run(3f);
-        Dependencies.Get<AudioManager>().Play(Scene.Sound("music", 10f), true);
-        AudioSource music = Resources.FindObjectsOfTypeAll<AudioSource>()[0];
+        for (int visit = 0; visit < 2; visit++)
+        {
+            Dependencies.Get<AudioManager>().Play(Scene.Sound("music", 10f), true);
+            AudioSource music = Resources.FindObjectsOfTypeAll<AudioSource>()[0];
 
-        Child.Tap(scene.BoardButton.transform.position);
-        Assert.Equal("State: Gameboard 1", State(scene));
-        Assert.True(scene.Gameboard.activeSelf && !scene.MainMenu.activeSelf);
-        Assert.Equal(0, GameboardStatus.currentGameboard);
-        Assert.Equal(1, PlayerPrefs.GetInt("selectedLvl"));
-        var slot = Dependencies.Get<AdMobScript>().getInterstitialList[16];
-        Assert.True(slot.AdUnitId == Unit + "400000001" && slot.IsLoaded());
-        Assert.True(music == null);
+            Child.Tap(scene.BoardButton.transform.position);
+            Assert.Equal("State: Gameboard 1", State(scene));
+            Assert.True(scene.Gameboard != null && scene.MainMenu == null);
+            Assert.True(music == null);
+            Assert.Equal(0, GameboardStatus.currentGameboard);
+            Assert.Equal(1, PlayerPrefs.GetInt("selectedLvl"));
+            var slot = Dependencies.Get<AdMobScript>().getInterstitialList[16];
+            Assert.True(slot.AdUnitId == Unit + "400000001" && slot.IsLoaded());
+            Back();
+        }
     }
 
     // Back leaves a board with its ad, quits from the menu, and does nothing while a web view is open.
@@ -246,13 +250,13 @@ public class BootAndAdsTests : World
         Assert.True(admob.getInterstitialList[16].IsLoaded());
     }
 
-    // An event link holds only after its event and is reset on re-entry, a timed link after its delay, and the first valid link wins.
+    // An event link holds only after its event and is reset on re-entry, a timed link after its delay, and the first valid link wins; an instance the next node names too is kept, and a name with no resource is logged.
     [Fact]
     public void LinksAreFollowedOnlyWhenTheirConditionsHold()
     {
         GameObject machine = Scene.Make("Machine");
-        Scene.Add<ExitGame>(Scene.Make("Board", machine.transform));
-        Node start = Scene.Node("Start", true, "Board");
+        Scene.Add<ExitGame>(Scene.Resource("Board"));
+        Node start = Scene.Node("Start", true, "Board", "Nowhere");
         Node first = Scene.Node("First", false, "Board");
         Node second = Scene.Node("Second", false, "Board");
         Scene.Link<GoToMainMenuEvent>(start, first);
@@ -264,6 +268,8 @@ public class BootAndAdsTests : World
 
         Engine.Run(1f);
         Assert.Equal("Start", stateMachine.GetNodeType.name);
+        Assert.True(Logged("No resource named Nowhere"));
+        Transform board = machine.transform.GetChild(0);
         Back();
         Assert.Equal("First", stateMachine.GetNodeType.name);
         Engine.Run(0.6f);
@@ -272,5 +278,6 @@ public class BootAndAdsTests : World
         Assert.Equal("Start", stateMachine.GetNodeType.name);
         Engine.Run(1f);
         Assert.Equal("Start", stateMachine.GetNodeType.name);
+        Assert.True(machine.transform.childCount == 1 && machine.transform.GetChild(0) == board);
     }
 }

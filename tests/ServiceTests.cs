@@ -21,28 +21,49 @@ public class ServiceTests : World
         return Resources.FindObjectsOfTypeAll<AudioSource>().Count(source => source.isPlaying);
     }
 
-    // Board 1 played to the end: the idle's stop pops the bear up, AD1B shows from slot 17, the board is kept completed and the menu button shows its complete sprites.
+    // Board 1 played to the end twice, from its spawn points each time: the idle's stop pops the bear up, AD1B shows from slot 17 and the menu comes back; the board is kept completed and the button steps through its complete sprites, one every half second.
     [Fact]
     public void BoardPlayedToTheEndReturnsToTheMenuCompleted()
     {
         Scene scene = Scene.Build();
-        var panda = scene.Panda.GetComponent<AnimationController>();
+        Transform board = Resources.Load<GameObject>("Gameboard 1").transform;
+        var panda = board.Find("Panda").GetComponent<AnimationController>();
         Scene.Add<SendEventOnStop>(panda.transform.Find("idle").gameObject, "event", "FinishedGameboard");
-        GameObject start = Scene.Make("Panda Idle", scene.Gameboard.transform);
+        GameObject start = Scene.Make("Panda Idle", board);
         Scene.Add<PlayAnimationOnAwake>(start, "controller", panda, "key", "idle");
         start.SetActive(true);
         Engine.Run(3f);
-        Child.Tap(scene.BoardButton.transform.position);
-        for (int i = 0; i < 2; i++)
-            Child.Drag(scene.Pieces[i].transform.position, scene.Targets[i].position);
-        Engine.Run(4f);
-
-        Assert.Equal("bear_pop_up", Playing(scene.Gameboard.transform.Find("Mr Bear")));
-        Assert.True(Logged("interstitial ca-app-pub-0000000000000000/400000001 shown"));
-        Assert.Equal("State: Main Menu", scene.StateMachine.GetNodeType.name);
+        for (int round = 0; round < 2; round++)
+        {
+            Log.Clear();
+            Child.Tap(scene.BoardButton.transform.position);
+            Engine.Step();
+            var bear = scene.Gameboard.transform.Find("Mr Bear").GetComponent<SkeletonAnimation>();
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.Contains(scene.SpawnPoints, point => point.position == scene.Pieces[i].transform.position);
+                Child.Drag(scene.Pieces[i].transform.position, scene.Targets[i].position);
+            }
+            Engine.Run(4f);
+            Assert.Equal("bear_pop_up", bear.state.GetCurrent(0).ToString());
+            Assert.True(Logged("interstitial ca-app-pub-0000000000000000/400000001 shown"));
+            Assert.Equal("State: Main Menu", scene.StateMachine.GetNodeType.name);
+        }
         Dependencies.DisposeAll();
         Assert.True(Dependencies.Get<GameboardStatusManager>().IsCompleted(0));
-        Assert.StartsWith("button star", scene.BoardButton.GetComponent<SpriteRenderer>().sprite.name);
+
+        var button = scene.BoardButton.GetComponent<SpriteRenderer>();
+        var runs = new List<int>();
+        for (string shown = null; runs.Count < 5; Engine.Step())
+        {
+            Assert.StartsWith("button star", button.sprite.name);
+            if (button.sprite.name == shown)
+                runs[runs.Count - 1]++;
+            else
+                runs.Add(1);
+            shown = button.sprite.name;
+        }
+        Assert.All(runs.GetRange(1, 3), frames => Assert.InRange(frames, 14, 16));
     }
 
     // The store shows the market price, cannot buy or restore without billing, and locks once a purchase comes in; a balance change drops the banners.

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 using Utils;
 
@@ -23,8 +24,13 @@ namespace Alverix
             this.eventDispatcher = eventDispatcher;
         }
 
-        protected void OnEnable()
+        /// <summary>
+        /// Waits a frame, so the animation's own Start has scheduled its frames; ChangeAnimation
+        /// replaces that schedule with one showing the board's status.
+        /// </summary>
+        protected IEnumerator Start()
         {
+            yield return null;
             if (menuAnimation != null)
             {
                 menuAnimation.ChangeAnimation(Dependencies.Get<GameboardStatusManager>().IsCompleted(gameboard - 1));

@@ -4,14 +4,16 @@ using UnityEngine;
 namespace Utils
 {
 	/// <summary>
-	/// Runs a StateCanvas: the current node's GameObjects (children of this object, by name) are
-	/// active, and each frame the first link whose conditions all hold is followed.
+	/// Runs a StateCanvas: entering a node instantiates its GameObjects (weak references to
+	/// resources, by name) under this object, and each frame the first link whose conditions all
+	/// hold is followed.
 	/// </summary>
 	public class StateMachine : MonoBehaviour
 	{
 		[SerializeField] private StateCanvas canvas;
 
 		private readonly EventDispatcher eventDispatcher = new EventDispatcher();
+		private readonly Dictionary<string, GameObject> instances = new Dictionary<string, GameObject>();
 		private Node current;
 
 		public Node GetNodeType
@@ -55,18 +57,26 @@ namespace Utils
 			Debug.Log("[StateMachine] Entering " + node.name);
 			this.current = node;
 
-			// The dispatcher is handed on before activation, so it is there in Awake and Start.
+			// Resources are kept inactive, so the dispatcher is handed on before an instance wakes
+			// and is there in Awake and Start.
 			foreach(string objectName in node.GameObjects)
 			{
-				Transform child = this.transform.Find(objectName);
-				if(child == null)
+				if(this.instances.ContainsKey(objectName))
 				{
-					Debug.LogError("[StateMachine] No child named " + objectName, this);
 					continue;
 				}
 
-				ICommunicantUtils.RegisterEventDispatcher(this.eventDispatcher, child.GetComponentsInChildren<MonoBehaviour>(true));
-				child.gameObject.SetActive(true);
+				GameObject resource = Resources.Load<GameObject>(objectName);
+				if(resource == null)
+				{
+					Debug.LogError("[StateMachine] No resource named " + objectName, this);
+					continue;
+				}
+
+				GameObject instance = Instantiate(resource, this.transform);
+				this.instances.Add(objectName, instance);
+				ICommunicantUtils.RegisterEventDispatcher(this.eventDispatcher, instance.GetComponentsInChildren<MonoBehaviour>(true));
+				instance.SetActive(true);
 			}
 
 			foreach(Link link in node.Links)
@@ -80,7 +90,7 @@ namespace Utils
 		}
 
 		/// <summary>
-		/// Objects that the next node names too stay active.
+		/// Instances that the next node names too stay as they are; the others are destroyed.
 		/// </summary>
 		private void Leave(Node next)
 		{
@@ -95,10 +105,11 @@ namespace Utils
 			List<string> kept = new List<string>(next.GameObjects);
 			foreach(string objectName in this.current.GameObjects)
 			{
-				Transform child = this.transform.Find(objectName);
-				if(child != null && !kept.Contains(objectName))
+				GameObject instance;
+				if(!kept.Contains(objectName) && this.instances.TryGetValue(objectName, out instance))
 				{
-					child.gameObject.SetActive(false);
+					Destroy(instance);
+					this.instances.Remove(objectName);
 				}
 			}
 		}

@@ -16,6 +16,7 @@ namespace UnityEngine
         public virtual string name { get { return objectName; } set { objectName = value; } }
 
         public static void Destroy(Object obj) { Engine.Destroy(obj); }
+        public static GameObject Instantiate(GameObject original, Transform parent) { return Engine.Instantiate(original, parent); }
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 

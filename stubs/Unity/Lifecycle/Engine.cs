@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine, written for this project: the player loop (messages, coroutines, invokes, time)
-// and the host API that console programs and tests use to drive frames.
+// Stand-in for the Unity engine, written for this project: the player loop (messages, coroutines, invokes, time),
+// Object.Instantiate's copy, and the host API that console programs and tests use to drive frames.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -73,6 +73,13 @@ namespace UnityEngine
             throw new ArgumentException("No field '" + field + "' on " + target.GetType().FullName);
         }
 
+        /// <summary>
+        /// Host call: the host's part of a Unity Resources folder. Resources.Load serves the object
+        /// under that name; a host builds it inactive, so it never wakes and its copies wake when
+        /// activated.
+        /// </summary>
+        public static void AddResource(string name, Object resource) { Resources.cache[name] = resource; }
+
         public static void Reset()
         {
             Application.Reset();
@@ -112,6 +119,82 @@ namespace UnityEngine
                     else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
                 }
             }
+        }
+
+        // ---- Object.Instantiate: a copy as the deserializer makes it ----
+
+        internal static GameObject Instantiate(GameObject original, Transform parent)
+        {
+            var copies = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+            GameObject copy = CopyHierarchy(original, copies);
+            copy.name = original.name + "(Clone)";
+            foreach (var pair in copies)
+                if (pair.Key is Component c && !(c is Transform)) CopySerialized(c, pair.Value, copies);
+            copy.transform.SetParent(parent, false);
+            copy.SetActive(original.activeSelf);
+            return copy;
+        }
+
+        // Built inactive, so nothing in the copy wakes before its fields are filled.
+        static GameObject CopyHierarchy(GameObject original, Dictionary<Object, Object> copies)
+        {
+            var copy = new GameObject(original.name);
+            copy.SetActive(false);
+            copies[original] = copy;
+            copies[original.transform] = copy.transform;
+            copy.transform.localPosition = original.transform.localPosition;
+            copy.transform.localRot = original.transform.localRot;
+            copy.transform.localScale = original.transform.localScale;
+            foreach (var c in original.components.Where(c => !(c is Transform) && !c.destroyed))
+            {
+                var component = (Component)Activator.CreateInstance(c.GetType(), true);
+                component.gameObject = copy;
+                component.enabledFlag = c.enabledFlag;
+                copy.components.Add(component);
+                copies[c] = component;
+            }
+            foreach (var child in original.transform.children)
+            {
+                var childCopy = CopyHierarchy(child.gameObject, copies);
+                childCopy.transform.SetParent(copy.transform, false);
+                childCopy.SetActive(child.gameObject.activeSelf);
+            }
+            return copy;
+        }
+
+        // Serialized fields, and the engine's own components' properties, with references into
+        // the copied hierarchy pointing at the copies; everything else stays as a new component has it.
+        static void CopySerialized(Component from, Object to, Dictionary<Object, Object> copies)
+        {
+            for (var t = from.GetType(); t != typeof(Component); t = t.BaseType)
+            {
+                foreach (var f in t.GetFields(AnyInstance | BindingFlags.DeclaredOnly))
+                    if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false)
+                        && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && Serializable(f.FieldType))
+                        f.SetValue(to, CopyValue(f.GetValue(from), copies));
+                if (t.Assembly != typeof(Object).Assembly) continue;
+                foreach (var p in t.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                    if (p.GetSetMethod() != null && p.GetIndexParameters().Length == 0 && Serializable(p.PropertyType))
+                        p.SetValue(to, CopyValue(p.GetValue(from), copies));
+            }
+        }
+
+        static bool Serializable(Type t)
+        {
+            if (t.IsArray) return Serializable(t.GetElementType());
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
+            return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || (t.IsValueType && t.Namespace == "UnityEngine");
+        }
+
+        // Lists and arrays are new copies.
+        static object CopyValue(object value, Dictionary<Object, Object> copies)
+        {
+            if (value is Object o) return copies.TryGetValue(o, out var copy) ? copy : o;
+            if (!(value is IList list)) return value;
+            var result = value is Array a ? Array.CreateInstance(a.GetType().GetElementType(), a.Length) : (IList)Activator.CreateInstance(value.GetType());
+            for (int i = 0; i < list.Count; i++)
+                if (result is Array) result[i] = CopyValue(list[i], copies); else result.Add(CopyValue(list[i], copies));
+            return result;
         }
 
         // ---- messages and activation ----
