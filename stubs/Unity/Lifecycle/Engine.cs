@@ -111,8 +111,7 @@ namespace UnityEngine
             {
                 foreach (var f in t.GetFields(AnyInstance | BindingFlags.DeclaredOnly))
                 {
-                    bool serialized = (f.IsPublic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false)) || f.IsDefined(typeof(SerializeField), true);
-                    if (!serialized || f.GetValue(target) != null) continue;
+                    if (!Serialized(f) || f.GetValue(target) != null) continue;
                     var ft = f.FieldType;
                     if (ft == typeof(string)) f.SetValue(target, "");
                     else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
@@ -169,14 +168,18 @@ namespace UnityEngine
             for (var t = from.GetType(); t != typeof(Component); t = t.BaseType)
             {
                 foreach (var f in t.GetFields(AnyInstance | BindingFlags.DeclaredOnly))
-                    if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false)
-                        && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && Serializable(f.FieldType))
-                        f.SetValue(to, CopyValue(f.GetValue(from), copies));
+                    if (Serialized(f)) f.SetValue(to, CopyValue(f.GetValue(from), copies));
                 if (t.Assembly != typeof(Object).Assembly) continue;
                 foreach (var p in t.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
                     if (p.GetSetMethod() != null && p.GetIndexParameters().Length == 0 && Serializable(p.PropertyType))
                         p.SetValue(to, CopyValue(p.GetValue(from), copies));
             }
+        }
+
+        static bool Serialized(FieldInfo f)
+        {
+            return !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false)
+                && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && Serializable(f.FieldType);
         }
 
         static bool Serializable(Type t)
