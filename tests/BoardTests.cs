@@ -84,11 +84,21 @@ public class BoardTests : World
     {
         var bird = Scene.Animated("Bird", null, "idle", "bird_idle", true, "complete", "bird_happy", false);
         var slots = Slots(bird, "wing", "wing_blue");
-        bird.gameObject.SetActive(true);
         var wing = Piece<JigsawElement>(2, "spineSlot", "wing", "spineAttachment", "wing_blue");
         var beak = Piece<JigsawElement>(5);
-        var jigsaw = Jigsaw(bird, wing, beak);
-        Scene.Set(jigsaw, "slotChanger", slots).gameObject.SetActive(true);
+        var jigsaw = Scene.Set(Jigsaw(bird, wing, beak), "slotChanger", slots);
+        // One screen, entered through the state machine as the game enters its boards, and played on its live copy.
+        GameObject screen = Scene.Resource("Board");
+        foreach (Component part in new Component[] { bird, jigsaw, wing, beak })
+            part.transform.SetParent(screen.transform, false);
+        bird.gameObject.SetActive(true);
+        jigsaw.gameObject.SetActive(true);
+        GameObject machine = Scene.Make("Machine");
+        Scene.Add<StateMachine>(machine, "canvas", Scene.Asset<StateCanvas>("Test", "nodes", new List<Node> { Scene.Node("Board", true, "Board") }));
+        machine.SetActive(true);
+        bird = machine.GetComponentsInChildren<AnimationController>()[0];
+        wing = machine.GetComponentsInChildren<JigsawElement>(true)[0];
+        beak = machine.GetComponentsInChildren<JigsawElement>(true)[1];
         Engine.Step();
         Drop(wing);
         Assert.False(wing.gameObject.activeSelf);

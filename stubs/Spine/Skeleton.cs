@@ -1,5 +1,6 @@
 // Stands in for the Spine runtime's skeleton: named slots, each with a set of attachments and at
-// most one current attachment. The host declares slots and attachments with AddSlot.
+// most one current attachment. The host declares slots and attachments with AddSlot, into the
+// skeleton data that every skeleton built from it shares; each skeleton's slots start hidden.
 using System.Collections.Generic;
 
 namespace Spine
@@ -15,9 +16,13 @@ namespace Spine
 
     public class Slot
     {
-        internal readonly Dictionary<string, Attachment> attachments = new Dictionary<string, Attachment>();
+        internal readonly Dictionary<string, Attachment> attachments;
 
-        public Slot(string name) { Name = name; }
+        public Slot(string name, Dictionary<string, Attachment> attachments)
+        {
+            Name = name;
+            this.attachments = attachments;
+        }
 
         public string Name { get; private set; }
 
@@ -32,7 +37,11 @@ namespace Spine
 
     public class Skeleton
     {
+        private readonly Dictionary<string, Dictionary<string, Attachment>> data;
         private readonly Dictionary<string, Slot> slots = new Dictionary<string, Slot>();
+
+        /// <summary>A skeleton of the given data: each declared slot's attachments.</summary>
+        public Skeleton(Dictionary<string, Dictionary<string, Attachment>> data) { this.data = data; }
 
         /// <summary>
         /// Host call: declares a slot (or extends an existing one) with the attachments it may
@@ -40,23 +49,29 @@ namespace Spine
         /// </summary>
         public Slot AddSlot(string slotName, params string[] attachmentNames)
         {
-            Slot slot;
-            if (!slots.TryGetValue(slotName, out slot))
+            Dictionary<string, Attachment> attachments;
+            if (!data.TryGetValue(slotName, out attachments))
             {
-                slot = new Slot(slotName);
-                slots.Add(slotName, slot);
+                attachments = new Dictionary<string, Attachment>();
+                data.Add(slotName, attachments);
             }
             foreach (string name in attachmentNames)
             {
-                if (name != null && !slot.attachments.ContainsKey(name)) slot.attachments.Add(name, new Attachment(name));
+                if (name != null && !attachments.ContainsKey(name)) attachments.Add(name, new Attachment(name));
             }
-            return slot;
+            return FindSlot(slotName);
         }
 
         public Slot FindSlot(string slotName)
         {
-            Slot slot;
-            return slotName != null && slots.TryGetValue(slotName, out slot) ? slot : null;
+            Slot slot = null;
+            Dictionary<string, Attachment> attachments;
+            if (slotName != null && !slots.TryGetValue(slotName, out slot) && data.TryGetValue(slotName, out attachments))
+            {
+                slot = new Slot(slotName, attachments);
+                slots.Add(slotName, slot);
+            }
+            return slot;
         }
 
         public Attachment GetAttachment(string slotName, string attachmentName)
