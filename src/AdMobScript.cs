@@ -236,8 +236,14 @@ public class AdMobScript : IDisposable, IDependency {
     {
     }
 
+    /// <summary>
+    /// Frees the failed ad's slot, so the next refresh can request a new ad for it.
+    /// </summary>
     public void HandleInterstitialFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
+        int failed = Array.IndexOf(interstitialList, sender);
+        interstitialList[failed].Destroy();
+        interstitialList[failed] = null;
     }
 
     /// <summary>
@@ -278,6 +284,15 @@ public class AdMobScript : IDisposable, IDependency {
     public void Dispose()
     {
         Debug.Log("This dispose function exists becauze Pieter was to lazy to write decent code.");
+        // Empty ids destroy both banners and show none.
+        BannerLoop(string.Empty, string.Empty);
+        foreach (InterstitialAd interstitial in interstitialList)
+        {
+            if (interstitial != null)
+            {
+                interstitial.Destroy();
+            }
+        }
     }
 
     #endregion

@@ -61,9 +61,11 @@ public class GetAdsData : IDisposable, IDependency
                 // Suspends the coroutine until the request finishes.
                 yield return www;
 
-                adsInfo = www.text;
+                // An error answer's body is an error page, not a config, so it counts as nothing.
+                adsInfo = string.IsNullOrEmpty(www.error) ? www.text : string.Empty;
+                www.Dispose();
 
-                // If the download returns nothing, the last cached config is used.
+                // If the download fails or returns nothing, the last cached config is used.
                 if (adsInfo == string.Empty && PlayerPrefs.GetString(ADSPREF) != string.Empty)
                     adsInfo = PlayerPrefs.GetString(ADSPREF);
 

@@ -29,10 +29,10 @@ public class MainMenuAnimation : MonoBehaviour
             randomStartTime /= 10;
         }
 
-        // Along with InvokeRepeating, this calls NextSprite twice at the start, so the first frame
-        // is skipped at once.
+        // Shows the first frame; the repeating calls start one frame time later, so it is not
+        // skipped at once.
         Invoke("NextSprite", randomStartTime);
-        InvokeRepeating("NextSprite", randomStartTime, timeBetweenSprites);         // Invoke repeating
+        InvokeRepeating("NextSprite", randomStartTime + timeBetweenSprites, timeBetweenSprites);         // Invoke repeating
     }
 
     /// <summary>

@@ -71,6 +71,11 @@ public class RefreshAdsData : MonoBehaviour
         admobScript.BannerLoop(string.Empty, string.Empty);
     }
 
+    void OnDestroy()
+    {
+        Soomla.Store.StoreEvents.OnGoodBalanceChanged -= CheckBanners;
+    }
+
     private void LateUpdate()
     {        
         if (PlayerPrefs.GetInt("Ads-Removed") == 0)
@@ -85,6 +90,10 @@ public class RefreshAdsData : MonoBehaviour
         }
         else if(!disabled)
         {
+            // A refresh still waiting for data, and later balance changes, would reach the
+            // cleared fields below.
+            StopAllCoroutines();
+            Soomla.Store.StoreEvents.OnGoodBalanceChanged -= CheckBanners;
             StartCoroutine(adsData.InitializeAds());
             mayRefresh = false;
             disabled = true;

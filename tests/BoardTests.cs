@@ -393,10 +393,11 @@ public class BoardTests : World
         whale.Play("idle");
         Assert.True(spots[0].gameObject.activeSelf && spots[1].gameObject.activeSelf && wet.activeSelf);
         Assert.False(sponge.activeSelf);
+        slots.ActivateSlot("dirt0", "clen0", whale);
+        Assert.True(Logged("Invalid Slot or Attachment"));
         for (int i = 0; i < 2; i++)
         {
             Vector3 at = spots[i].transform.position;
-            Child.Drag(at + Vector3.left * 0.8f, at + Vector3.right * 0.8f);
             Child.Drag(at + Vector3.left * 0.8f, at + Vector3.right * 0.8f);
             Assert.False(spots[i].gameObject.activeSelf);
             Assert.Equal("clean" + i, Shown(whale, "dirt" + i));

@@ -61,7 +61,7 @@ public class BootAndAdsTests : World
             + "\",\"show_in_first_time\":\"" + first + "\",\"show_in_second_time\":\"" + second + "\"}";
     }
 
-    // Boot: store, Grow, frame rate, splash muted once with the boot-up ad, then the main menu.
+    // Boot: store, Grow, frame rate, splash muted once with the boot-up ad, then the main menu; an initializer signals once.
     [Fact]
     public void BootPlaysTheSplashMutedOnceAndReachesTheMainMenu()
     {
@@ -79,6 +79,15 @@ public class BootAndAdsTests : World
         Assert.True(Logged("[Store] initialized") && Logged("[Grow] Sync initialized"));
         Assert.Equal(60, Application.targetFrameRate);
         Assert.Equal("State: Main Menu", State(scene));
+
+        var initializer = Scene.Add<Initializer>(Scene.Make("Initializer"));
+        var dispatcher = new EventDispatcher();
+        int initialized = 0;
+        dispatcher.AddListener<InitializedEvent>(evt => initialized++);
+        initializer.RegisterEventDispatcher(dispatcher);
+        initializer.gameObject.SetActive(true);
+        Engine.Run(0.2f);
+        Assert.Equal(1, initialized);
 
         GameObject again = Scene.Make("Splash again");
         Scene.Add<Play>(again, "path", "splash.mp4", "audioMixer", scene.Mixer);
@@ -127,7 +136,7 @@ public class BootAndAdsTests : World
         Assert.True(Logged("interstitial " + Unit + "500000001 shown"));
     }
 
-    // A board button selects its board, readies AD1B and sends GoToGameboardOne, which disposes the channels on every visit.
+    // A board button selects its board, readies AD1B and sends GoToGameboardOne, which disposes the channels on every visit, after a disable too.
     [Fact]
     public void MainMenuButtonOpensItsBoardReadiesItsAdAndDisposesChannels()
     {
@@ -138,6 +147,9 @@ public class BootAndAdsTests : World
         {
             Dependencies.Get<AudioManager>().Play(Scene.Sound("music", 10f), true);
             AudioSource music = Resources.FindObjectsOfTypeAll<AudioSource>()[0];
+            DisposeChannels disposer = scene.MainMenu.GetComponent<DisposeChannels>();
+            disposer.enabled = false;
+            disposer.enabled = true;
 
             Child.Tap(scene.BoardButton.transform.position);
             Assert.Equal("State: Gameboard 1", State(scene));
@@ -204,17 +216,22 @@ public class BootAndAdsTests : World
         Assert.False(Load("").hasData);
     }
 
-    // An empty download falls back to the cached config.
+    // An empty download, or a server's error page, falls back to the cached config and keeps it.
     [Fact]
-    public void EmptyDownloadFallsBackToTheCachedConfig()
+    public void EmptyOrFailedDownloadFallsBackToTheCachedConfig()
     {
         PlayerPrefs.SetString("AdvertisementInformation", ExampleConfig);
-        GetAdsData ads = Load("");
-        Assert.True(ads.hasData);
-        Assert.Equal(Unit + "400000001", ads.GetAdCodeByString("AD1B"));
+        foreach (string failure in new[] { null, "503 Service Unavailable" })
+        {
+            webtool.Failure = failure;
+            GetAdsData ads = Load("");
+            Assert.True(ads.hasData);
+            Assert.Equal(Unit + "400000001", ads.GetAdCodeByString("AD1B"));
+            Assert.Equal(ExampleConfig, PlayerPrefs.GetString("AdvertisementInformation"));
+        }
     }
 
-    // Removing ads takes the banners down and stops every interstitial and refresh.
+    // Removing ads takes the banners down and stops every interstitial and refresh; a later balance change is ignored.
     [Fact]
     public void RemovedAdsTakeTheBannersDownAndStopEveryInterstitial()
     {
@@ -228,11 +245,12 @@ public class BootAndAdsTests : World
         Engine.Run(1f);
         Back();
         Engine.Run(60f);
+        StoreEvents.OnGoodBalanceChanged(StoreInfo.Goods[0], 1, 0);
         Assert.DoesNotContain(Log, line => line.Contains("[Ads]"));
         Assert.False(Dependencies.Get<GetAdsData>().CheckIfAdExistByString("AD1B"));
     }
 
-    // A slot is requested once, an empty slot shows nothing, and a closed slot is freed for a new request.
+    // A slot is requested once, an empty slot shows nothing, and a closed or failed slot is freed for a new request.
     [Fact]
     public void InterstitialSlotsAreRequestedOnceAndFreedWhenClosed()
     {
@@ -248,6 +266,8 @@ public class BootAndAdsTests : World
         Assert.Equal(1f, Time.timeScale);
         admob.InterstitialCreator(17, "second");
         Assert.True(admob.getInterstitialList[16].IsLoaded());
+        admob.InterstitialCreator(18, "");
+        Assert.Null(admob.getInterstitialList[17]);
     }
 
     // An event link holds only after its event and is reset on re-entry, a timed link after its delay, and the first valid link wins; an instance the next node names too is kept, and a name with no resource is logged.

@@ -362,6 +362,7 @@ public class ServiceTests : World
 
         var source = new System.Random(1);
         Assert.All(Enumerable.Range(0, 100).Select(i => RandomUtils.RandomLong(10, 20, source)), n => Assert.InRange(n, 10, 19));
+        Assert.NotEqual(RandomUtils.RandomLong(0, long.MaxValue), RandomUtils.RandomLong(0, long.MaxValue));
         Assert.Contains(typeof(AudioManager), Reflect.AllTypesFrom<IDependency>());
         Assert.DoesNotContain(typeof(IDependency), Reflect.AllTypesFrom<IDependency>());
         Assert.Contains("Utils.SendEventOnStart", Reflect.AllTypeStringsFrom<AnimationComponent>());

@@ -14,12 +14,12 @@ using Xunit;
 /// <summary>
 /// Starts each test from a clean world: no objects, prefs, dependencies or store listeners, the
 /// splash not yet played, the game's log collected, and the webtool stand-in serving the
-/// example's ads config (Serve changes it).
+/// example's ads config (Serve changes it, a set Failure fails it).
 /// </summary>
 public abstract class World : IDisposable
 {
     private static readonly string folder = Directory.CreateTempSubdirectory("ads").FullName;
-    private static readonly AdsWebtool webtool = new AdsWebtool(folder);
+    protected static readonly AdsWebtool webtool = new AdsWebtool(folder);
     protected static readonly string ExampleConfig = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "ads", "com.examplestudio.game.A.json"));
     protected readonly List<string> Log = new List<string>();
 
@@ -34,6 +34,7 @@ public abstract class World : IDisposable
         StoreEvents.OnMarketItemsRefreshFinished = delegate { };
         StoreEvents.OnGoodBalanceChanged = delegate { };
         HttpClient.DefaultProxy = webtool.Proxy;
+        webtool.Failure = null;
         Serve(ExampleConfig);
         Application.logMessageReceived += (condition, stackTrace, type) => Log.Add(type + ": " + condition);
     }

@@ -53,9 +53,9 @@ namespace Alverix
             {
                 if (draggable.IsDragging)
                 {
-                    // The event fires only on the first swipe after swipesRequired; with 3
-                    // required it fires on the fourth.
-                    if (currentSwipeCount >= swipesRequired && onRemoveDirt != null)
+                    // The event fires on the swipe that reaches swipesRequired; with 3 required it
+                    // fires on the third.
+                    if (currentSwipeCount >= swipesRequired - 1 && onRemoveDirt != null)
                     {
                         // Fires with no count reset, so further swipes fire it again while the
                         // spot stays active.
@@ -72,7 +72,7 @@ namespace Alverix
             else
             {
                 // Without a draggable, any swipe counts.
-                if (currentSwipeCount >= swipesRequired && onRemoveDirt != null)
+                if (currentSwipeCount >= swipesRequired - 1 && onRemoveDirt != null)
                 {
                     onRemoveDirt(this);
                     PlaySound();

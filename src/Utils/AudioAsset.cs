@@ -13,7 +13,7 @@ namespace Utils
         /// </summary>
         [Range(0f, 1f)] [SerializeField] private float volume = 1.0f;
         [Range(-3f, 3f)] [SerializeField] private float pitch = 1.0f;
-        [Range(0f, 1f)] [SerializeField] private float stereoPan;
+        [Range(-1f, 1f)] [SerializeField] private float stereoPan;
         /// <summary>
         /// Spatial blend 0 plays fully 2D, 1 fully 3D.
         /// </summary>

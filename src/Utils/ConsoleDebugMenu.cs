@@ -13,6 +13,11 @@ namespace Utils
 			Application.logMessageReceived += this.Application_logMessageReceived;
 		}
 
+		private void OnDestroy()
+		{
+			Application.logMessageReceived -= this.Application_logMessageReceived;
+		}
+
 		/// <summary>
 		/// Stack traces are dropped; only type and message are kept.
 		/// </summary>

@@ -16,8 +16,8 @@ namespace Utils {
 		[SerializeField] private bool stopInsteadOfDispose;
 		
 		/// <summary>
-		/// Must be called before Start; otherwise Start sees no dispatcher and no listeners are
-		/// added.
+		/// Must be called before OnEnable; otherwise OnEnable sees no dispatcher and no listeners
+		/// are added.
 		/// </summary>
 		public void RegisterEventDispatcher(IEventDispatcher eventDispatcher) {
 			this.eventDispatcher = eventDispatcher;
@@ -25,17 +25,16 @@ namespace Utils {
 	
 		/// <summary>
 		/// Fetched in Awake so it is ready before any event arrives, since listeners are added in
-		/// Start.
+		/// OnEnable.
 		/// </summary>
 		private void Awake() {
 			this.audioManager = Dependencies.Get<AudioManager>();
 		
 		}
 		/// <summary>
-		/// Start runs once per component, so these listeners are added once; OnDisable removes
-		/// them.
+		/// Runs on every enable, so the listeners that OnDisable removes are added again.
 		/// </summary>
-		private void Start(){
+		private void OnEnable(){
 			if(eventDispatcher != null){
                 Debug.Log ("adding eventlisteners");
 				// Keep this list and the one in OnDisable identical, type for type.
@@ -63,7 +62,7 @@ namespace Utils {
 		}
 		
 		/// <summary>
-		/// Mirrors the list in Start.
+		/// Mirrors the list in OnEnable.
 		/// </summary>
 		private void OnDisable(){
 			if(eventDispatcher != null){

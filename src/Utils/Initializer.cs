@@ -39,10 +39,11 @@ namespace Utils {
                 }
             }
 
-            // The result is not latched. Once everything is done, and at once for an empty list,
-            // InitializedEvent is dispatched every frame.
+            // Once everything is done, and at once for an empty list, InitializedEvent is
+            // dispatched and the check stops.
             if (allDone) {
                 eventDispatcher.Invoke<InitializedEvent>(new InitializedEvent());
+                enabled = false;
             }
         }
     }

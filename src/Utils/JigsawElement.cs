@@ -76,6 +76,13 @@ namespace Utils
 		{
 			if(!Locked && draggable.IsDragging)
 			{
+				// A piece grabbed while it hops back stops hopping, so the hop no longer moves it.
+				if(hopping)
+				{
+					StopAllCoroutines();
+					transform.rotation = Quaternion.Euler(startRotation);
+					hopping = false;
+				}
 				DragBehaviour();
 			}
 			else if(Locked)

@@ -6,6 +6,8 @@ namespace Utils
 {
 	public static class RandomUtils
 	{
+		private static readonly System.Random shared = new System.Random();
+
 		/// <summary>
 		/// Returns a value in [min, max); max must be greater than min, otherwise the modulo
 		/// divides by zero or gives values out of range.
@@ -14,9 +16,9 @@ namespace Utils
 		{
 			if(random == null)
 			{
-				// The seed is the rendered frame count, so calls without a random source within
-				// the same frame return the same value.
-				random = new System.Random(Time.renderedFrameCount);
+				// One source serves every call without its own, so calls within the same frame
+				// still differ.
+				random = shared;
 			}
 
 			byte[] buf = new byte[8];

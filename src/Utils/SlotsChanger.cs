@@ -23,6 +23,11 @@ namespace Utils
 			myAnimController.OnAnimationBegin += ReSetAttachments;
 		}
 
+		private void OnDestroy()
+		{
+			myAnimController.OnAnimationBegin -= ReSetAttachments;
+		}
+
 		public void ActivateSlot(string chosenSlot, string chosenAttachment, MonoBehaviour element)
 		{
 			Debug.Log("[SlotChanger] Activating Attachment on: " + gameObject.name + " Fired from: " + element);
@@ -35,7 +40,8 @@ namespace Utils
 
 			// Each successful call adds another entry, so the same slot set twice is applied in
 			// order and the last entry wins.
-			if(mySkeleton.FindSlot(chosenSlot) != null || mySkeleton.GetAttachment(chosenSlot, chosenAttachment) != null)
+			// A null attachment needs only the slot; any other must exist in it.
+			if(mySkeleton.FindSlot(chosenSlot) != null && (chosenAttachment == null || mySkeleton.GetAttachment(chosenSlot, chosenAttachment) != null))
 			{
 				allSlots.Add(chosenSlot);
 				allAttachments.Add(chosenAttachment);

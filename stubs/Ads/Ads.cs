@@ -1,10 +1,11 @@
-// Stands in for the mobile ads SDK's banner and interstitial ads. Loading always succeeds at once;
-// showing and destroying write a log line naming the ad unit id. An interstitial that is shown
-// raises OnAdOpening and then OnAdClosed, as if the player closed it right away.
+// Stands in for the mobile ads SDK's banner and interstitial ads. Loading succeeds at once, except
+// for an empty ad unit id, which fails as an invalid request; showing and destroying write a log
+// line naming the ad unit id. An interstitial that is shown raises OnAdOpening and then OnAdClosed,
+// as if the player closed it right away.
 using System;
 using UnityEngine;
 
-#pragma warning disable 0067 // events the stand-in never raises (failures, clicks)
+#pragma warning disable 0067 // events the stand-in never raises (clicks)
 
 namespace GoogleMobileAds.Api
 {
@@ -28,6 +29,12 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
+            if (string.IsNullOrEmpty(AdUnitId))
+            {
+                Debug.Log("[Ads] " + Kind + " failed to load: invalid request");
+                if (OnAdFailedToLoad != null) OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "Invalid request" });
+                return;
+            }
             Loaded = true;
             Debug.Log("[Ads] " + Kind + " " + AdUnitId + " loaded");
             if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);

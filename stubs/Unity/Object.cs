@@ -152,6 +152,7 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(co => co.owner == this && co.routine == routine); }
         public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(co => co == routine); }
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(co => co.owner == this && co.methodName == methodName); }
+        public void StopAllCoroutines() { Engine.StopCoroutines(co => co.owner == this); }
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }

@@ -2,7 +2,8 @@
 // 127.0.0.1 (free port) that answers GET /trailsystem/api/get?os=...&bundleid=X with the file
 // X.json from a folder, or [] when there is none. It accepts proxy-form request targets
 // (GET http://host/path HTTP/1.1), so callers point HttpClient.DefaultProxy at Proxy and the
-// game's own URL reaches it unchanged.
+// game's own URL reaches it unchanged. While Failure is set, it answers every request as a failing
+// server does: that status and an HTML error page.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -38,6 +39,9 @@ namespace Webtool
 
         /// <summary>Proxy that routes any http:// request to this server.</summary>
         public IWebProxy Proxy { get; private set; }
+
+        /// <summary>An error status such as "503 Service Unavailable", or null to serve configs.</summary>
+        public string Failure { get; set; }
 
         /// <summary>The request targets received so far, in order.</summary>
         public string[] Requests { get { lock (requests) return requests.ToArray(); } }
@@ -90,7 +94,11 @@ namespace Webtool
                         Respond(stream, "404 Not Found", "text/plain", "not found");
                         return;
                     }
-                    Respond(stream, "200 OK", "application/json", Lookup(GetParameter(query, "bundleid")));
+                    string failure = Failure;
+                    if (failure != null)
+                        Respond(stream, failure, "text/html", "<html><body><h1>" + failure + "</h1></body></html>");
+                    else
+                        Respond(stream, "200 OK", "application/json", Lookup(GetParameter(query, "bundleid")));
                 }
                 catch (Exception) { } // a broken or slow client only loses its own answer
             }
