@@ -71,10 +71,8 @@ public class AdMobScript : IDisposable, IDependency {
         }
     }    
 
-    private void RequestBannerTop(string unitId)
+    private void RequestBannerTop(string adUnitId)
     {
-        string adUnitId = unitId;
-
         bannerViewTop = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Top);
 
         // Called when an ad request has successfully loaded.
@@ -96,10 +94,8 @@ public class AdMobScript : IDisposable, IDependency {
         bannerViewTop.LoadAd(createAdRequest());
     }
 
-    private void RequestBannerBottom(string unitId)
+    private void RequestBannerBottom(string adUnitId)
     {
-        string adUnitId = unitId;
-
         bannerViewBottom = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
 
         // Called when an ad request has successfully loaded.
@@ -140,10 +136,8 @@ public class AdMobScript : IDisposable, IDependency {
     public event OnInterstitialClosed onInterstitialClosed;
     public InterstitialAd[] getInterstitialList{ get { return interstitialList; } }
 
-    private void RequestInterstitial(int value, string UnitId)
+    private void RequestInterstitial(int value, string adUnitId)
     {
-        string adUnitId = UnitId;
-
         // Initialize an InterstitialAd.
         interstitialList[value] = new InterstitialAd(adUnitId);
         
