@@ -77,13 +77,13 @@ public class GeneralGameboardFunctions : MonoBehaviour
         // A missing key also reads as 0, so ads stay on until the flag is set.
         if(PlayerPrefs.GetInt("Ads-Removed") == 0)
         {
-            GetAdsData getAds = Dependencies.Get<GetAdsData>();
+            GetAdsData adsData = Dependencies.Get<GetAdsData>();
             // For example, selectedLvl 3 gives "AD3B" and the call below passes 19.
-            string str = "AD" + PlayerPrefs.GetInt("selectedLvl") + "B";
-            if (getAds.CheckIfAdExistByString(str))
+            string interstitialName = "AD" + PlayerPrefs.GetInt("selectedLvl") + "B";
+            if (adsData.CheckIfAdExistByString(interstitialName))
             {
-                AdMobScript ds = Dependencies.Get<AdMobScript>();
-                ds.ShowInterstitial(PlayerPrefs.GetInt("selectedLvl") + 16);
+                AdMobScript admobScript = Dependencies.Get<AdMobScript>();
+                admobScript.ShowInterstitial(PlayerPrefs.GetInt("selectedLvl") + 16);
             }
         }
 

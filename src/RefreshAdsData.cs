@@ -193,10 +193,10 @@ public class RefreshAdsData : MonoBehaviour
         }               
     }
 
-    private void SetInterstitialTimer(int value, int value2)
+    private void SetInterstitialTimer(int index, int tens)
     {
         // For example, i = 2 at Time.time 5.5 gives index 1 and Floor(25.5) = 25.
-        idleInterstitialTimes[value] = Mathf.Floor(Time.time + (value2 * 10)); //first int = index, second = times 10 to give 10 20 30 seconds of idle play before an interstitial pops
+        idleInterstitialTimes[index] = Mathf.Floor(Time.time + (tens * 10)); //first int = index, second = times 10 to give 10 20 30 seconds of idle play before an interstitial pops
     }
 
     private void ResetInterstitialTimers()
